@@ -145,6 +145,7 @@ public class ArchiveController : MonoBehaviour {
 
         RootFolderPath = Application.persistentDataPath;
         CacheFolderPath = Path.Combine(RootFolderPath, "CacheJasonContent");
+        Directory.CreateDirectory(CacheFolderPath);
 
 
         serverURL = "http://" + ps1.domain + "/asset/dataset/";

@@ -53,6 +53,7 @@ public class CopyCacheStreamingAssetsFiles : MonoBehaviour
         // subfolder of it.
         desPath_A = Application.persistentDataPath;
         desPath_B = Application.persistentDataPath + Path.DirectorySeparatorChar + "CacheJasonContent";
+        CopyCaches();
     }
     public static void CopyCaches()
     {
