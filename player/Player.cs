@@ -24,8 +24,8 @@ public sealed class Player : IDisposable
     public Player(Settings settings)
     {
         Engine.Reset();
-        Application.persistentDataPath = settings.PersistentDataPath ?? Application.persistentDataPath;
-        Application.streamingAssetsPath = settings.StreamingAssetsPath ?? Application.streamingAssetsPath;
+        Application.persistentDataPath = settings.PersistentDataPath;
+        Application.streamingAssetsPath = settings.StreamingAssetsPath;
         Directory.CreateDirectory(Application.persistentDataPath);
         // No request leaves the machine: the server answers the app's other hosts as their proxy.
         HttpClient.DefaultProxy = new WebProxy("http://" + settings.Server);
@@ -97,7 +97,7 @@ public sealed class Player : IDisposable
             Vector3 a = cam.WorldToScreenPoint(c - h), b = cam.WorldToScreenPoint(c + h);
             Material m = box.GetComponent<Renderer>()?.material;
             s.AppendLine(FormattableString.Invariant($"collider {box.gameObject.name} {a.x:0.#},{Screen.height - b.y:0.#},{b.x - a.x:0.#},{b.y - a.y:0.#}")
-                + (m == null ? "" : FormattableString.Invariant($" texture {m.mainTexture?.name} alpha {m.color.a:0.##}")));
+                + (m == null ? "" : FormattableString.Invariant($" texture {m.mainTexture?.name ?? "none"} alpha {m.color.a:0.##}")));
         }
         foreach (AudioSource a in UnityEngine.Object.FindObjectsOfType<AudioSource>())
             s.AppendLine(FormattableString.Invariant($"audio {a.gameObject.name} {(a.isPlaying ? "playing" : "stopped")} {a.time:0.#}/{a.clip?.length:0.#}"));

@@ -22,7 +22,7 @@ public sealed class Session : IDisposable
     public readonly Settings Settings;
     public Player Player { get; private set; }
 
-    public Session(bool images = false, string streaming = null)
+    public Session(bool images = false, string streaming = null, bool serve = true)
     {
         TcpListener free = new TcpListener(IPAddress.Loopback, 0);
         free.Start();
@@ -31,9 +31,10 @@ public sealed class Session : IDisposable
         Directory.CreateDirectory(Served);
         Settings = new Settings
         {
-            Server = "localhost:" + port, Serve = Served, Outbox = Path.Combine(Root, "outbox.txt"),
-            PersistentDataPath = Persistent, StreamingAssetsPath = streaming, ArchiveIsImage = images,
+            Server = "localhost:" + port, Serve = serve ? Served : null, Outbox = Path.Combine(Root, "outbox.txt"),
+            PersistentDataPath = Persistent, ArchiveIsImage = images,
         };
+        Settings.StreamingAssetsPath = streaming ?? Settings.StreamingAssetsPath;
         Engine.Log = line => { lock (Log) Log.Add(line); };
     }
 
@@ -73,12 +74,17 @@ public sealed class Session : IDisposable
         }
     }
 
-    /// <summary>Goes from the splash to the menu and opens the AR scene with its button.</summary>
+    /// <summary>Goes from the splash to the menu, until its icons are in place.</summary>
+    public Session Menu()
+    {
+        Until(() => Engine.SceneName == "Menu" && Drawn("main_menu_ar").Any(d => d.rect.y == 428.25f));
+        return this;
+    }
+
+    /// <summary>Opens the AR scene with the menu's button.</summary>
     public Session OpenAR()
     {
-        Until(() => Engine.SceneName == "Menu" && Drawn("main_menu_ar").Any(d => d.rect.y < 500));
-        Until(() => Drawn("main_menu_ar").Single().rect.y == 428.25f);
-        Tap("main_menu_ar");
+        Menu().Tap("main_menu_ar");
         Until(() => Engine.SceneName == "main_test_1");
         Player.Frame();
         return this;
@@ -86,11 +92,22 @@ public sealed class Session : IDisposable
 
     public IEnumerable<Drawn> Drawn(string name) => Engine.Drawn.Where(d => d.name == name);
 
+    public static UniWebView WebView => Find<UniWebView>();
+
+    public bool Logged(string line) { lock (Log) return Log.Contains(line); }
+
     /// <summary>Taps the middle of what the last frame drew under this name.</summary>
     public void Tap(string name)
     {
         Rect r = Drawn(name).Last().rect;
-        Run(FormattableString.Invariant($"tap {r.x + r.width / 2} {r.y + r.height / 2}"));
+        Tap(r.x + r.width / 2, r.y + r.height / 2);
+    }
+
+    /// <summary>Taps a GUI point, then runs the frame that draws the result.</summary>
+    public void Tap(float x, float y)
+    {
+        Run(FormattableString.Invariant($"tap {x} {y}"));
+        Player.Frame();
     }
 
     public static T Find<T>() where T : UnityEngine.Object => UnityEngine.Object.FindObjectOfType<T>();

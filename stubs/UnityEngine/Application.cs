@@ -18,9 +18,9 @@ namespace UnityEngine
         /// <summary>The desktop player unless the player program says otherwise.</summary>
         public static RuntimePlatform platform { get; set; } = RuntimePlatform.LinuxPlayer;
         public static string dataPath => AppContext.BaseDirectory.TrimEnd('/');
-        public static string persistentDataPath { get; set; } =
-            Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "catalog-ar");
-        public static string streamingAssetsPath { get; set; } = Path.Combine(dataPath, "StreamingAssets");
+        /// <summary>Set by the player program from its settings.</summary>
+        public static string persistentDataPath { get; set; }
+        public static string streamingAssetsPath { get; set; }
 
         /// <summary>The scene is loaded at the end of the frame.</summary>
         public static AsyncOperation LoadLevelAsync(string name)
