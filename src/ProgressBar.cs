@@ -77,7 +77,7 @@ public class ProgressBar : MonoBehaviour {
 	private WWW www_standard_multi;
 
 	private GameObject itween_container;
-    private int x_new;
+    private float x_new;
 	private bool prev_audio_gui_is_enable;
 	/// <summary>
 	/// A GameObject named PersistentObject carrying PersistentScript1 must exist when this runs.
@@ -544,7 +544,7 @@ public class ProgressBar : MonoBehaviour {
 				}
 				break;
 			case "has_error_3_during_load":
-				GUI.DrawTexture(ResizeGUI(new Rect(0,y_error,1071,257),"cc"),error_2_during_download_text);
+				GUI.DrawTexture(ResizeGUI(new Rect(0,y_error,1071,257),"cc"),error_3_during_load_text);
 				if(cancel_id=="main1_id"){
 					if(GUI.Button(ResizeGUI(new Rect(x_OK,y_OK,1400,450),"cc"),"",style1))
 					{
@@ -800,7 +800,7 @@ public class ProgressBar : MonoBehaviour {
 	/// iTween calls this by name through "onupdate" on this gameObject, so the method name must
 	/// match that string.
 	/// </summary>
-	private void tweenOnUpdateCallBack(int newValue){
+	private void tweenOnUpdateCallBack(float newValue){
         x_new=newValue;
     }
 	//__________________________________

@@ -78,16 +78,16 @@ namespace UnityEngine
             {
                 failure = ex.Message;
             }
-            // A disposed request never finishes.
-            done = !cancel.IsCancellationRequested;
+            done = true;
         }
 
-        public bool isDone => done;
-        public override bool keepWaiting => !done;
-        public string error => done ? failure : null;
+        /// <summary>A disposed request never finishes.</summary>
+        public bool isDone => done && !cancel.IsCancellationRequested;
+        public override bool keepWaiting => !isDone;
+        public string error => isDone ? failure : null;
         public byte[] bytes => data;
         public string text => Encoding.UTF8.GetString(data);
-        public float progress => done ? 1 : total > 0 ? (float)Interlocked.Read(ref received) / total : 0;
+        public float progress => isDone ? 1 : total > 0 ? (float)Interlocked.Read(ref received) / total : 0;
 
         public void Dispose() => cancel.Cancel();
 
