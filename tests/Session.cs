@@ -70,7 +70,7 @@ public sealed class Session : IDisposable
         {
             Assert.True(t < seconds, "timed out waiting; log:\n" + string.Join("\n", Log.TakeLast(15)));
             Player.Frame();
-            Thread.Sleep(2);
+            Thread.Sleep(5);
         }
     }
 
