@@ -114,11 +114,14 @@ public sealed class Session : IDisposable
 
     public static PersistentScript1 Ps1 => GameObject.Find("PersistentObject").GetComponent<PersistentScript1>();
 
+    /// <summary>Ends the run; no script may have thrown during it.</summary>
     public void Dispose()
     {
+        string[] errors = Engine.Errors.ToArray();
         Player?.Dispose();
         Engine.Reset();
         Engine.Log = Console.WriteLine;
         Directory.Delete(Root, true);
+        Assert.Empty(errors);
     }
 }

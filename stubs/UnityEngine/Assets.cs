@@ -18,8 +18,6 @@ namespace UnityEngine
         public Color color = Color.white;
         public Texture mainTexture;
         public int renderQueue = -1;
-        public Material() { }
-        public Material(Material source) { name = source.name; color = source.color; mainTexture = source.mainTexture; renderQueue = source.renderQueue; }
     }
 
     public class Mesh : Object
@@ -37,21 +35,10 @@ namespace UnityEngine
         public Mesh mesh;
     }
 
+    /// <summary>Each renderer's material is its own: the scenes and Resources.Load make a new one each time.</summary>
     public class Renderer : Component
     {
-        Material own;
-        public Material sharedMaterial;
-
-        /// <summary>As in Unity, the first read gives this renderer its own copy of the material.</summary>
-        public Material material
-        {
-            get
-            {
-                if (own == null && sharedMaterial != null) own = sharedMaterial = new Material(sharedMaterial);
-                return own;
-            }
-            set { own = sharedMaterial = value; }
-        }
+        public Material material;
     }
 
     public class MeshRenderer : Renderer { }
@@ -84,7 +71,7 @@ namespace UnityEngine
         public Ray ScreenPointToRay(Vector3 p) => new Ray(ScreenToWorldPoint(new Vector3(p.x, p.y, 0)), new Vector3(0, 0, 1));
     }
 
-    public enum AudioRolloffMode { Logarithmic, Linear, Custom }
+    public enum AudioRolloffMode { Logarithmic, Linear }
 
     public class AudioClip : Object
     {

@@ -88,10 +88,7 @@ namespace UnityEngine
         public T GetComponent<T>() => gameObject.GetComponent<T>();
     }
 
-    public class Behaviour : Component
-    {
-        public bool enabled = true;
-    }
+    public class Behaviour : Component { }
 
     public class MonoBehaviour : Behaviour
     {
@@ -141,12 +138,9 @@ namespace UnityEngine
 
     public class YieldInstruction { }
 
-    public abstract class CustomYieldInstruction : IEnumerator
+    public abstract class CustomYieldInstruction
     {
         public abstract bool keepWaiting { get; }
-        public object Current => null;
-        public bool MoveNext() => keepWaiting;
-        public void Reset() { }
     }
 
     public sealed class WaitForSeconds : YieldInstruction
@@ -194,7 +188,7 @@ namespace UnityEngine
                 catch (Exception ex) { Engine.Error(owner, ex); done = true; return; }
                 if (!moved) { stack.Pop(); continue; }
                 waitingOn = e.Current;
-                if (waitingOn is IEnumerator nested && !(waitingOn is CustomYieldInstruction)) { stack.Push(nested); continue; }
+                if (waitingOn is IEnumerator nested) { stack.Push(nested); continue; }
                 if (waitingOn is WaitForSeconds w) w.until = Time.time + w.seconds;
                 return;
             }
@@ -307,10 +301,8 @@ namespace UnityEngine
                     Call(m, "OnMouseDown");
         }
 
-        public static IEnumerable<T> Live<T>() where T : Component => Object.FindObjectsOfType<T>();
-
         static List<MonoBehaviour> Scripts() =>
-            objects.Where(g => g).SelectMany(g => g.components).OfType<MonoBehaviour>().Where(m => m && m.enabled).ToList();
+            objects.Where(g => g).SelectMany(g => g.components).OfType<MonoBehaviour>().Where(m => m).ToList();
 
         internal static void Awaken(MonoBehaviour m)
         {

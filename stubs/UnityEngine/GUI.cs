@@ -5,7 +5,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum ScaleMode { StretchToFill, ScaleAndCrop, ScaleToFit }
+    public enum ScaleMode { StretchToFill }
 
     public class GUIStyle
     {
