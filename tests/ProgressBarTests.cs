@@ -13,6 +13,16 @@ public class ProgressBarTests
         return bar;
     }
 
+    /// <summary>Shows main1's download of a served file, as main1 would.</summary>
+    static WWW ShowMain1Download(Session s, int downloadNum, int currentNum)
+    {
+        WWW download = new WWW("http://" + s.Settings.Server + "/audio.mp3");
+        main1 content = Session.Find<main1>();
+        content.web_obj = new[] { new[] { new[] { download } } };
+        Overlay().ShowDownloadProgressBar(content, 0, 0, 0, downloadNum, currentNum);
+        return download;
+    }
+
     [Fact]
     public void CancelDuringADownloadStopsItAndClearsTheOverlay()
     {
@@ -34,11 +44,8 @@ public class ProgressBarTests
     {
         using Session s = new Session().Serve("audio.mp3", "0123456789");
         s.Start().OpenAR();
-        ProgressBar bar = Overlay();
-        main1 content = Session.Find<main1>();
-        WWW download = new WWW("http://" + s.Settings.Server + "/audio.mp3");
-        content.web_obj = new[] { new[] { new[] { download } } };
-        bar.ShowDownloadProgressBar(content, 0, 0, 0, 3, 2);
+        WWW download = ShowMain1Download(s, 3, 2);
+        ProgressBar bar = Session.Find<ProgressBar>();
         s.Until(() => download.isDone);
         s.Player.Frame();
         Assert.Equal(new[] { "numbers_texture_100", "numbers_texture_2", "numbers_texture_3" },
@@ -68,11 +75,9 @@ public class ProgressBarTests
     {
         using Session s = new Session().Serve("audio.mp3", "0123456789");
         s.Start().OpenAR();
-        ProgressBar bar = Overlay();
-        main1 content = Session.Find<main1>();
-        content.web_obj = new[] { new[] { new[] { new WWW("http://" + s.Settings.Server + "/audio.mp3") } } };
         Session.Ps1.jsonInRamDic["target1"] = "{}";
-        bar.ShowDownloadProgressBar(content, 0, 0, 0);
+        ShowMain1Download(s, 0, 0);
+        ProgressBar bar = Session.Find<ProgressBar>();
         s.Player.Frame();
         s.Tap("cancel");
         Assert.False(GameObject.Find("Main1_Container_target1") || GameObject.Find("parent_cube"));
