@@ -78,6 +78,7 @@ public class Colored_Layer
 		myBackGroundTextObject.GetComponent<MeshFilter>().mesh.Clear ();
 		CreatMesh();
 		myBackGroundTextObject.AddComponent<MeshRenderer>() ;
+		myBackGroundTextObject.AddComponent<Colored_Layer_Receiver>().layer = this;
 		myBackGroundTextObject.GetComponent<MeshRenderer>().material = (Material)Resources.Load("Material/back_ground_text"); 
 		myBackGroundTextObject.GetComponent<Renderer>().material.renderQueue = 4000 + z * 2 ;
 		myBackGroundTextObject.GetComponent<Renderer>().material.color = new Color (f[28],f[29],f[30],f[31]);
