@@ -59,6 +59,7 @@ public class StartTests
         Assert.Equal(new Vector3(0, 0, 0), layer.transform.localPosition);
         Assert.Equal(1, m.color.a);
         s.Run("wait 3");
+        Assert.Equal(new Vector3(1, 0.5f, 0), layer.transform.localPosition);
         Assert.Equal(0, m.color.a);
         Assert.Null(GameObject.Find("colored_layer_0"));
     }

@@ -332,7 +332,7 @@ namespace UnityEngine
             {
                 foreach (Transform child in g.transform.children.ToList()) Kill(child.gameObject);
                 foreach (Component c in g.components.ToList()) Kill(c);
-                g.transform.parent = null;
+                g.transform.parent?.children.Remove(g.transform);
             }
             else if (o is MonoBehaviour m)
             {
