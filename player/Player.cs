@@ -26,6 +26,8 @@ public sealed class Player : IDisposable
         Engine.Reset();
         Application.persistentDataPath = settings.PersistentDataPath;
         Application.streamingAssetsPath = settings.StreamingAssetsPath;
+        Application.platform = settings.Platform;
+        Application.dataPath = settings.DataPath;
         Directory.CreateDirectory(Application.persistentDataPath);
         // No request leaves the machine: the server answers the app's other hosts as their proxy.
         HttpClient.DefaultProxy = new WebProxy("http://" + settings.Server);

@@ -1,4 +1,5 @@
 using System.IO;
+using System.IO.Compression;
 using UnityEngine;
 
 
@@ -59,6 +60,15 @@ public class CopyCacheStreamingAssetsFiles : MonoBehaviour
     {
         Debug.Log("//////////////////  inside CopyCaches \\\\\\\\\\\\\\\\\\\\");
 
+        // On Android the A and B folders are inside the app's package (Application.dataPath), a zip
+        // archive that Directory cannot look into, so they are read from the package.
+        if (Application.platform == RuntimePlatform.Android)
+        {
+            CopyFromPackage("assets/A/", desPath_A);
+            CopyFromPackage("assets/B/", desPath_B);
+            return;
+        }
+
         if (!Directory.Exists(StreamingAssetsDir_A))
         {
             Debug.Log("StreamingAssetsDir_A Does Not Exist: " + StreamingAssetsDir_A);
@@ -105,5 +115,25 @@ public class CopyCacheStreamingAssetsFiles : MonoBehaviour
             }
         }
         
+    }
+
+    /// <summary>
+    /// Copies the top-level files of a folder of the Android package, keeping any file that
+    /// already exists, as CopyCaches does with the folders of the other platforms.
+    /// </summary>
+    static void CopyFromPackage(string folder, string desPath)
+    {
+        using (ZipArchive package = ZipFile.OpenRead(Application.dataPath))
+        {
+            foreach (ZipArchiveEntry entry in package.Entries)
+            {
+                string target = desPath + Path.DirectorySeparatorChar + entry.Name;
+                if (entry.Name != "" && entry.FullName == folder + entry.Name && !File.Exists(target))
+                {
+                    Directory.CreateDirectory(desPath);
+                    entry.ExtractToFile(target);
+                }
+            }
+        }
     }
 }

@@ -1,4 +1,5 @@
 using System.IO;
+using System.IO.Compression;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -37,6 +38,24 @@ public class StartTests
         Assert.Equal("already there", File.ReadAllText(Path.Combine(s.Persistent, "kept.json")));
         Assert.Equal("bundled b", File.ReadAllText(Path.Combine(s.Cache, "b.dat")));
         Directory.Delete(streaming, true);
+    }
+
+    [Fact]
+    public void OnAndroidFirstStartCopiesTheTopLevelCacheFilesFromThePackage()
+    {
+        using Session s = new Session();
+        string package = Path.Combine(s.Root, "app.apk");
+        using (ZipArchive zip = ZipFile.Open(package, ZipArchiveMode.Create))
+        {
+            foreach (string name in new[] { "assets/A/a.json", "assets/A/sub/nested.json", "assets/B/b.dat", "assets/index.html" })
+                using (StreamWriter w = new StreamWriter(zip.CreateEntry(name).Open())) w.Write("bundled " + name);
+        }
+        s.Settings.Platform = RuntimePlatform.Android;
+        s.Settings.DataPath = package;
+        s.Start().Run("wait 0.1");
+
+        Assert.Equal(new[] { "a.json" }, Directory.GetFiles(s.Persistent).Select(Path.GetFileName));
+        Assert.Equal("bundled assets/B/b.dat", File.ReadAllText(Path.Combine(s.Cache, "b.dat")));
     }
 
     [Fact]

@@ -17,7 +17,8 @@ namespace UnityEngine
     {
         /// <summary>The desktop player unless the player program says otherwise.</summary>
         public static RuntimePlatform platform { get; set; } = RuntimePlatform.LinuxPlayer;
-        public static string dataPath => AppContext.BaseDirectory.TrimEnd('/');
+        /// <summary>The app's folder; on Android the app's package file. Set by the player program.</summary>
+        public static string dataPath { get; set; } = AppContext.BaseDirectory.TrimEnd('/');
         /// <summary>Set by the player program from its settings.</summary>
         public static string persistentDataPath { get; set; }
         public static string streamingAssetsPath { get; set; }

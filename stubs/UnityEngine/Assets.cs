@@ -131,7 +131,7 @@ namespace UnityEngine
     {
         public static Object Load(string path)
         {
-            string dir = Path.Combine(Application.dataPath, "Resources", Path.GetDirectoryName(path));
+            string dir = Path.Combine(System.AppContext.BaseDirectory, "Resources", Path.GetDirectoryName(path));
             string file = Directory.Exists(dir) ? Directory.GetFiles(dir, Path.GetFileName(path) + ".*").FirstOrDefault() : null;
             if (file == null) return null;
             Object asset = Path.GetExtension(file) == ".mat" ? new Material() : new Texture2D(1, 1);
