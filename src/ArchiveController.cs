@@ -697,9 +697,9 @@ public class ArchiveController : MonoBehaviour {
                 GUI.DrawTexture(ResizeGUI(new Rect(-1850, -410, 98, 98), "cc"), right_b);
                 if (GUI.Button(ResizeGUI(new Rect(-1850, -410, 98, 98), "cc"),"") && btn_active == true) {
                     print("go next");
-                    // Moving left is allowed until the strip reaches -(n*535)+1800. For 10 titles
-                    // that is -3550.
-                    if (scroll_move > -((title.Length * 535)) + 1800) {
+                    // Moving left is allowed until the strip reaches -(n*420)+1800. For 10 titles
+                    // that is -2400.
+                    if (scroll_move > -((title.Length * 420)) + 1800) {
                         btn_active = false;
                         iTween.ValueTo(cube, iTween.Hash("from", scroll_move, "to", scroll_move - (420), "time", 0.3f, "easetype", iTween.EaseType.easeInOutQuad, "onupdatetarget", this.gameObject, "onupdate", "ScrollBtn", "oncomplete", "BtnLeftActive", "oncompletetarget", this.gameObject));                        
                     }

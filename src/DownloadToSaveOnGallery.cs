@@ -288,9 +288,9 @@ public class DownloadToSaveOnGallery : MonoBehaviour
 
         for (int i = 0; i < SlidShowSize; i++)
         {
-            // A random 1-99 suffix is added because several images can be saved within the same
-            // second. Two images can still collide if they get the same suffix.
-            string name = ps1.mediaNameForSaving + "_" + System.DateTime.Now.ToString() + "_" + UnityEngine.Random.Range(1, 100).ToString();
+            // A random 1-99 suffix and the image's index are added because several images can be
+            // saved within the same second.
+            string name = ps1.mediaNameForSaving + "_" + System.DateTime.Now.ToString() + "_" + UnityEngine.Random.Range(1, 100).ToString() + "_" + i;
             name = name.Replace("/", "_");
             name = name.Replace(":", "_");
             WWW www_pct_jpg = new WWW("http://" + ps1.domain + "/asset/" + ps1.serverAccessKey + "/" + m1.w_s_obj[element][instantNum][6 + i] + ".jpg");
@@ -392,6 +392,10 @@ public class DownloadToSaveOnGallery : MonoBehaviour
     private void ImageAssetSaved(string path)
     {
         Debug.Log(" finished Picture saving On Gallery ");
+    }
+    void OnDestroy()
+    {
+        ScreenshotManager.ImageFinishedSaving -= ImageAssetSaved;
     }
     public static Rect ResizeGUI(Rect _rect, string _type)
     {

@@ -137,7 +137,7 @@ public class GUITimebarController : MonoBehaviour {
         		if (gesture.touchCount == 1 && gesture.position.x > l_pad && gesture.position.x < (bg_height * RLDivWHRate + l_pad) && gesture.position.y < bg_height) {
         				
         				// Unlike OnGUI, this path needs ad to be assigned.
-        				if (play_flag) {
+        				if (play_flag && ad.isPlaying) {
         				
         					play_flag = false;
 	        				ad.Pause();

@@ -109,6 +109,7 @@ public class Main_menu : MonoBehaviour {
 	{	
 		// ------- style setting
 		GUI.skin = smcms_style;
+		temp_color = GUI.color;
 		
 		GUI.DrawTexture(new Rect(0,0,Screen.width,Screen.height), main_menu_back);
 		
@@ -245,7 +246,6 @@ public class Main_menu : MonoBehaviour {
 				StartCoroutine(CheckInternetAccess(5));
 				StartCoroutine(FalseSpinner());
 			
-				mahsol_proj=true;
 				spinner_loading=true;
 			}
 			
@@ -356,6 +356,7 @@ public class Main_menu : MonoBehaviour {
 			show_no_internet_pop=true;
 			print(www_net_check.url);
 		}
+		www_net_check.Dispose();
 	}
 	/// <summary>
 	/// Maps a rect authored for a 2560-wide portrait or 1600-high landscape reference onto the

@@ -420,12 +420,12 @@ public class ProgressBar : MonoBehaviour {
 						GameObject.Find("CameraContainer").GetComponent<CameraContainer>()._cam[3].depth=-10;
 						GameObject.Find("PersistentObject").GetComponent<PersistentScript1>().Main_Camera_Above=false;
 						state=null;
-					}
-					if(prev_audio_gui_is_enable){
-						FindObjectOfType<Interface_1>().audio_gui_is_enable=true;
-					}
-					else{
-						FindObjectOfType<Interface_1>().audio_gui_is_enable=false;
+						if(prev_audio_gui_is_enable){
+							FindObjectOfType<Interface_1>().audio_gui_is_enable=true;
+						}
+						else{
+							FindObjectOfType<Interface_1>().audio_gui_is_enable=false;
+						}
 					}
 				}
 				else if(cancel_id=="trackable_touched_in_first_id"){
@@ -487,12 +487,12 @@ public class ProgressBar : MonoBehaviour {
 						GameObject.Find("CameraContainer").GetComponent<CameraContainer>()._cam[3].depth=-10;
 						GameObject.Find("PersistentObject").GetComponent<PersistentScript1>().Main_Camera_Above=false;
 						state=null;
-					}
-					if(prev_audio_gui_is_enable && FindObjectOfType<Interface_1>()){
-						FindObjectOfType<Interface_1>().audio_gui_is_enable=true;
-					}
-					else{
-						FindObjectOfType<Interface_1>().audio_gui_is_enable=false;
+						if(prev_audio_gui_is_enable && FindObjectOfType<Interface_1>()){
+							FindObjectOfType<Interface_1>().audio_gui_is_enable=true;
+						}
+						else{
+							FindObjectOfType<Interface_1>().audio_gui_is_enable=false;
+						}
 					}
 				}
 				else if(cancel_id=="trackable_touched_in_first_id"){
@@ -551,12 +551,12 @@ public class ProgressBar : MonoBehaviour {
 						GameObject.Find("CameraContainer").GetComponent<CameraContainer>()._cam[3].depth=-10;
 						GameObject.Find("PersistentObject").GetComponent<PersistentScript1>().Main_Camera_Above=false;
 						state=null;
-					}
-					if(prev_audio_gui_is_enable){
-						FindObjectOfType<Interface_1>().audio_gui_is_enable=true;
-					}
-					else{
-						FindObjectOfType<Interface_1>().audio_gui_is_enable=false;
+						if(prev_audio_gui_is_enable){
+							FindObjectOfType<Interface_1>().audio_gui_is_enable=true;
+						}
+						else{
+							FindObjectOfType<Interface_1>().audio_gui_is_enable=false;
+						}
 					}
 				}
 				else if(cancel_id=="trackable_touched_in_first_id"){
@@ -626,12 +626,12 @@ public class ProgressBar : MonoBehaviour {
 						GameObject.Find("CameraContainer").GetComponent<CameraContainer>()._cam[3].depth=-10;
 						GameObject.Find("PersistentObject").GetComponent<PersistentScript1>().Main_Camera_Above=false;
 						state=null;
-					}
-					if(prev_audio_gui_is_enable){
-						FindObjectOfType<Interface_1>().audio_gui_is_enable=true;
-					}
-					else{
-						FindObjectOfType<Interface_1>().audio_gui_is_enable=false;
+						if(prev_audio_gui_is_enable){
+							FindObjectOfType<Interface_1>().audio_gui_is_enable=true;
+						}
+						else{
+							FindObjectOfType<Interface_1>().audio_gui_is_enable=false;
+						}
 					}
 				}
 				else if(cancel_id=="trackable_touched_in_first_id"){

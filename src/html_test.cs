@@ -342,6 +342,8 @@ public class Html_test : MonoBehaviour
        
         WWW wwwSendContactInfo = new WWW(url_b);
         yield return wwwSendContactInfo;
+        // The page may have been closed while the message was on its way.
+        if (_webView == null) yield break;
 
         if (wwwSendContactInfo.error == null)
         {

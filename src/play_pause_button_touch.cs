@@ -51,7 +51,7 @@ public class play_pause_button_touch : MonoBehaviour {
         		// Acts only when EasyTouch picked this object.
         		if (gesture.pickObject == gameObject) {
         				
-        				if (!play_flag) {
+        				if (!play_flag || !ad.isPlaying) {
 	        				ad.Play();
 		        			// .material gives this renderer its own material instance, so other
 		        			// objects keep their texture.
