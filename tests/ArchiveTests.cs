@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J4 the archive as a list, J5 as image cards: the cache rule and the download's errors.</summary>
+/// <summary>The archive as a list and as image cards: the cache rule and the download's errors.</summary>
 public class ArchiveTests
 {
     public static Session Archive(bool images = false)

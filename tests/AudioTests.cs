@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J8 the audio bar and J9 the 3D audio controls and the sound bench.</summary>
+/// <summary>The audio bar, the 3D audio controls and the sound bench.</summary>
 public class AudioTests
 {
     [Fact]

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J2: the main menu's icons, the server check, the spinner and the notice.</summary>
+/// <summary>The main menu's icons, the server check, the spinner and the notice.</summary>
 public class MenuTests
 {
     const string Check = "asset/json_data/demo__1__0__ative_archive.php";

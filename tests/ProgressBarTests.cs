@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J6: the download and progress overlay, its displays and what each cancel id resets.</summary>
+/// <summary>The download and progress overlay, its displays and what each cancel id resets.</summary>
 public class ProgressBarTests
 {
     static ProgressBar Overlay()

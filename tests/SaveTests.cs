@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J7: saving audio, slideshow images and video into the media folder.</summary>
+/// <summary>Saving audio, slideshow images and video into the media folder.</summary>
 public class SaveTests
 {
     static string Media(Session s) => Path.Combine(s.Persistent, "CatalogMedia");

@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J1 splash, J10 first start, J11 coloured layer, J12 AR cameras.</summary>
+/// <summary>The splash, the first start, the coloured layer and the AR cameras.</summary>
 public class StartTests
 {
     [Fact]

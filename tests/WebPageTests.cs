@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J3: the web pages' messages: close, back and the contact form's submit.</summary>
+/// <summary>The web pages' messages: close, back and the contact form's submit.</summary>
 public class WebPageTests
 {
     const string Submit = "page uniwebview://submit?name=Ann%20Lee&email=ann%40example.com&message=Hello";
