@@ -655,12 +655,12 @@ public class ArchiveController : MonoBehaviour {
                         GUI.BeginGroup(ResizeGUI(new Rect(q * 420, 0, 390, 540),"tl"));
                         if (intr_1.currentDataSetIndex == q && intr_1.archiveDataSetExist[q]) {
                             GUI.DrawTexture(ResizeGUI(new Rect(0, 0, 390, 540), "tl"), redHigher);
-                            GUI.DrawTexture(ResizeGUI(new Rect(20, 20, 390-40, 540-136), "tl"), (Texture2D)archiveImage[q]);
+                            GUI.DrawTexture(ResizeGUI(new Rect(20, 20, 390-40, 540-136), "tl"), archiveImage[q]);
                             GUI.TextArea(ResizeGUI(new Rect(0, 440, 390, 100), "tl"), renderStr, 20, style3_WhiteFont);
                         }
                         else if (intr_1.archiveDataSetExist[q]) {
                             GUI.DrawTexture(ResizeGUI(new Rect(0, 0, 390, 540), "tl"), redLower);
-                            GUI.DrawTexture(ResizeGUI(new Rect(20, 20, 390 - 40, 540 - 136), "tl"), (Texture2D)archiveImage[q]);
+                            GUI.DrawTexture(ResizeGUI(new Rect(20, 20, 390 - 40, 540 - 136), "tl"), archiveImage[q]);
                             GUI.TextArea(ResizeGUI(new Rect(0, 440, 390, 100), "tl"), renderStr, 20, style3_WhiteFont);
                         }
                         else {
@@ -668,7 +668,7 @@ public class ArchiveController : MonoBehaviour {
                             // color is then reset so later GUI calls are not faded.
                             GUI.color = new Color(1f, 1f, 1f, 0.5f);
                             GUI.DrawTexture(ResizeGUI(new Rect(0, 0, 390, 540), "tl"), redLower);
-                            GUI.DrawTexture(ResizeGUI(new Rect(20, 20, 390 - 40, 540 - 136), "tl"), (Texture2D)archiveImage[q]);
+                            GUI.DrawTexture(ResizeGUI(new Rect(20, 20, 390 - 40, 540 - 136), "tl"), archiveImage[q]);
                             GUI.TextArea(ResizeGUI(new Rect(0, 440, 390, 100), "tl"), renderStr, 20, style3_WhiteFont);
                             GUI.color = Color.white;
                         }

@@ -172,7 +172,7 @@ public class GUITimebarController : MonoBehaviour {
         					
         					// Fraction of the track. With width 1280 and l_pad 250 the track
         					// starts at 398 and spans 699, so x = 747.5 gives n = 0.5.
-        					float n = ((float)gesture.position.x - (bg_height * RLDivWHRate + l_pad)) / (Screen.width - rDive_Width - hand_height - l_pad - bg_height * RLDivWHRate);
+        					float n = (gesture.position.x - (bg_height * RLDivWHRate + l_pad)) / (Screen.width - rDive_Width - hand_height - l_pad - bg_height * RLDivWHRate);
         			
         					// Audio jumps at once, while the visuals catch up over 0.5 s.
         					ad.time = ad.clip.length * n;

@@ -55,20 +55,20 @@ public class Main_menu : MonoBehaviour {
 	
 	private void Icons_opacity(int newValue)
 	{
-		icon_pak=(float)newValue;
+		icon_pak=newValue;
 		icon_pak=icon_pak/100;
 	}
 	private void Icon1Move(int newValue)
 	{
-		icon1move=(int)newValue;
+		icon1move=newValue;
 	}
 	private void Icon2Move(int newValue)
 	{
-		icon2move=(int)newValue;
+		icon2move=newValue;
 	}
 	private void Icon3Move(int newValue)
 	{
-		icon3move=(int)newValue;
+		icon3move=newValue;
 	}
 	
 	private void PopFalse ()
@@ -263,7 +263,7 @@ public class Main_menu : MonoBehaviour {
 		// taps meant for buttons below.
 		if(show_no_internet_pop)
 		{
-			GUI.color = new Color(1, 1, 1, (float)1);
+			GUI.color = new Color(1, 1, 1, 1);
 			if(GUI.Button(new Rect(0,0,Screen.width,Screen.height), string.Empty))
 			{
 				print("close");
@@ -275,7 +275,7 @@ public class Main_menu : MonoBehaviour {
 		// A tap anywhere on screen dismisses the spinner early.
 		if(spinner_loading)
 		{
-			GUI.color = new Color(1, 1, 1, (float)1);
+			GUI.color = new Color(1, 1, 1, 1);
 			if(GUI.Button(new Rect(0,0,Screen.width,Screen.height), string.Empty))
 			{
 				print("close");

@@ -771,7 +771,7 @@ public class ProgressBar : MonoBehaviour {
 		// With 3 of 8 items this gives 0.375, shown as 37. A load_num of 0 gives Infinity, which
 		// is clamped below. If current_num is also 0 the result is NaN, which passes the clamp and
 		// matches no digit in OnGUI.
-		percent=(float)current_number/(float)load_item_number;
+		percent=(float)current_number/load_item_number;
 		// Counts above the total are clamped, so the digit loop stops at entry 100.
 		if(percent>=1)
 		{
@@ -814,17 +814,17 @@ public class ProgressBar : MonoBehaviour {
 		Rect _new_rect=new Rect(0,0,0,0);
 		if(Screen.width<=Screen.height)
 		{
-			_FACTORx=((float)Screen.width)*_rect.width/(2560);
-			_FACTORy=((float)Screen.width)*_rect.height/(2560);
-			_Tx=((float)Screen.width)*_rect.x/(2560);
-			_Ty=((float)Screen.width)*_rect.y/(2560);
+			_FACTORx=Screen.width*_rect.width/(2560);
+			_FACTORy=Screen.width*_rect.height/(2560);
+			_Tx=Screen.width*_rect.x/(2560);
+			_Ty=Screen.width*_rect.y/(2560);
 		}
 		else
 		{
-			_FACTORx=((float)Screen.height)*_rect.width/(1600);
-			_FACTORy=((float)Screen.height)*_rect.height/(1600);
-			_Tx=((float)Screen.height)*_rect.x/(1600);
-			_Ty=((float)Screen.height)*_rect.y/(1600);
+			_FACTORx=Screen.height*_rect.width/(1600);
+			_FACTORy=Screen.height*_rect.height/(1600);
+			_Tx=Screen.height*_rect.x/(1600);
+			_Ty=Screen.height*_rect.y/(1600);
 		}
 		if(_type=="lt" || _type=="tl")
 		{

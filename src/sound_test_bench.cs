@@ -27,7 +27,7 @@ public class sound_test_bench : MonoBehaviour {
 				
 				ad  = obj.AddComponent<AudioSource>();
 				
-				ad.GetComponent<AudioSource>().clip = ac;
+				ad.clip = ac;
 				
 				ad.volume = 1.0f;
 				
