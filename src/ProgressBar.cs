@@ -810,64 +810,64 @@ public class ProgressBar : MonoBehaviour {
 		// _type. Portrait uses Screen.width/2560 and landscape uses Screen.height/1600. At
 		// 1920x1080 landscape the factor is 0.675, so the 1305-unit bar frame becomes about 881
 		// pixels wide.
-		float _FACTORx,_FACTORy,_Tx,_Ty;
+		float _width,_height,_Tx,_Ty;
 		Rect _new_rect=new Rect(0,0,0,0);
 		if(Screen.width<=Screen.height)
 		{
-			_FACTORx=Screen.width*_rect.width/(2560);
-			_FACTORy=Screen.width*_rect.height/(2560);
+			_width=Screen.width*_rect.width/(2560);
+			_height=Screen.width*_rect.height/(2560);
 			_Tx=Screen.width*_rect.x/(2560);
 			_Ty=Screen.width*_rect.y/(2560);
 		}
 		else
 		{
-			_FACTORx=Screen.height*_rect.width/(1600);
-			_FACTORy=Screen.height*_rect.height/(1600);
+			_width=Screen.height*_rect.width/(1600);
+			_height=Screen.height*_rect.height/(1600);
 			_Tx=Screen.height*_rect.x/(1600);
 			_Ty=Screen.height*_rect.y/(1600);
 		}
 		if(_type=="lt" || _type=="tl")
 		{
-			_new_rect=new Rect(0+_Tx,0+_Ty,_FACTORx,_FACTORy);
+			_new_rect=new Rect(0+_Tx,0+_Ty,_width,_height);
 		}
 		else if(_type=="lb" || _type=="bl")
 		{
-			_new_rect=new Rect(0+_Tx,Screen.height-_Ty-_FACTORy,_FACTORx,_FACTORy);
+			_new_rect=new Rect(0+_Tx,Screen.height-_Ty-_height,_width,_height);
 		}
 		else if(_type=="rt" || _type=="tr")
 		{
-			_new_rect=new Rect(Screen.width-_Tx-_FACTORx,0+_Ty,_FACTORx,_FACTORy);
+			_new_rect=new Rect(Screen.width-_Tx-_width,0+_Ty,_width,_height);
 		}	
 		else if(_type=="rb" || _type=="br")
 		{
-			_new_rect=new Rect(Screen.width-_Tx-_FACTORx,Screen.height-_Ty-_FACTORy,_FACTORx,_FACTORy);
+			_new_rect=new Rect(Screen.width-_Tx-_width,Screen.height-_Ty-_height,_width,_height);
 		}
 		else if(_type=="cb" || _type=="bc")
 		{
-			_new_rect=new Rect(Screen.width/2-_Tx/2-_FACTORx/2,Screen.height-_Ty-_FACTORy,_FACTORx,_FACTORy);
+			_new_rect=new Rect(Screen.width/2-_Tx/2-_width/2,Screen.height-_Ty-_height,_width,_height);
 		}
 		else if(_type=="cc")
 		{
 			// For centred anchors the offset is halved and subtracted, so a positive x or y moves
 			// the rect left or up by half its scaled value. Screen.width/2 and Screen.height/2 are
 			// integer divisions, so odd screen sizes drop half a pixel.
-			_new_rect=new Rect(Screen.width/2-_Tx/2-_FACTORx/2,Screen.height/2-_Ty/2-_FACTORy/2,_FACTORx,_FACTORy);
+			_new_rect=new Rect(Screen.width/2-_Tx/2-_width/2,Screen.height/2-_Ty/2-_height/2,_width,_height);
 		}
 		else if(_type=="ct" || _type=="tc")
 		{
-			_new_rect=new Rect(Screen.width/2-_Tx/2-_FACTORx/2,0+_Ty,_FACTORx,_FACTORy);
+			_new_rect=new Rect(Screen.width/2-_Tx/2-_width/2,0+_Ty,_width,_height);
 		}
 		else if(_type=="lc" || _type=="cl")
 		{
-			_new_rect=new Rect(0+_Tx,Screen.height/2-_Ty/2-_FACTORy/2,_FACTORx,_FACTORy);
+			_new_rect=new Rect(0+_Tx,Screen.height/2-_Ty/2-_height/2,_width,_height);
 		}
 		else if(_type=="rc" || _type=="cr")
 		{
-			_new_rect=new Rect(Screen.width-_Tx-_FACTORx,Screen.height/2-_Ty/2-_FACTORy/2,_FACTORx,_FACTORy);
+			_new_rect=new Rect(Screen.width-_Tx-_width,Screen.height/2-_Ty/2-_height/2,_width,_height);
 		}
 		else if(_type=="free")
 		{
-			_new_rect=new Rect(_Tx,_Ty,_FACTORx,_FACTORy);
+			_new_rect=new Rect(_Tx,_Ty,_width,_height);
 		}
 		// Any _type not matched above returns the zero rect from the start, which draws nothing
 		// and gives a button no hit area.
