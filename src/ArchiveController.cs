@@ -633,12 +633,8 @@ public class ArchiveController : MonoBehaviour {
             // left after each frame.
             scroll_begin = -((title.Length * 750)) + 770;
             GUI.BeginGroup(ResizeGUI(new Rect(scroll_move, 0, title.Length * 520, 750), "tl"));
-            // qq is the number of rows of three (for example 7 titles give 3) and is not used
-            // below.
-            int qq = (int)Mathf.Ceil(title.Length / 3f);
             int w = title.Length;
             int q = 0;
-            int[] XLoc = { 0, 540, 1080 };
             if (archiveImage.Length > 0 && q < w) {
                 foreach (string c in title) {
                     renderStr = PersianRenderer.RenderStr(c, numbermode);

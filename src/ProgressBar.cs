@@ -98,7 +98,6 @@ public class ProgressBar : MonoBehaviour {
 	void Update () {
 
 	}
-	private static Dictionary<string, int> fx;
 	void OnGUI(){
 		// GUI.skin and GUI.depth apply per OnGUI call, so they are set on every call. Depth -2
 		// draws this overlay above GUI with higher depth values.

@@ -7,7 +7,6 @@ public class Colored_Layer
 	private MeshRenderer meshRendererComponent;
 	private GameObject myBackGroundTextObject;
 
-	static Dictionary<string,int> et;
 
 
 	List<string> s = new List<string>();
