@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Collections.Generic;
 
 /// <summary>
 /// Full-screen IMGUI overlay. The string in state picks what is drawn, and cancel_id picks which
